@@ -11,14 +11,14 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>A fresh database from web/schema.sql for each test, with buyers B01..B03 unless told otherwise.</summary>
+	/// <summary>A fresh database from web/schema.sql for each test, with buyers B01..B03.</summary>
 	public abstract class DbTest
 	{
 		protected StreamContext Db;
 
-		protected DbTest(int Buyers = 3)
+		protected DbTest()
 		{
-			string cDir = Path.Combine(Path.GetTempPath(), "uid02121a-tests");
+			string cDir = Path.Combine(Path.GetTempPath(), "uid02121a-tests", Guid.NewGuid().ToString());
 			Directory.CreateDirectory(cDir);
 			AppDomain.CurrentDomain.SetData("DataDirectory", cDir);
 			// The web host's settings, so that the shipped web.config is read as under ASP.NET.
@@ -26,10 +26,9 @@ namespace Tests
 			AppDomain.CurrentDomain.SetData(".appVPath", "/");
 			AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
 			HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
-			File.Delete(Path.Combine(cDir, "buyer.db"));
 			Db = new StreamContext("IXLELIN");
 			Db.Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql")));
-			for (int i = 1; i <= Buyers; i++)
+			for (int i = 1; i <= 3; i++)
 				Db.Execute("INSERT INTO BUYERTM (BUYER_CODE, BUYER_NAME01, MAIL_ADDR, ZSECURITY_RIGHT) VALUES (@p0, @p1, @p2, 50)",
 					"B0" + i, "Buyer " + (char)('A' + i - 1), "b" + i + "@x.test");
 		}
