@@ -8,7 +8,6 @@ PORT="${PORT:-8080}"
 FCGI_PORT="${FCGI_PORT:-9000}"
 WEB="$PWD/web"
 RUN="$PWD/.run"
-export MONO_IOMAP=all
 dotnet build src/UID02121A.csproj -c Release -o "$WEB/bin" -nologo -v q
 mkdir -p "$WEB/App_Data" "$RUN"
 [ -f "$WEB/App_Data/buyer.db" ] || sqlite3 "$WEB/App_Data/buyer.db" < "$WEB/schema.sql"
