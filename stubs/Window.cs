@@ -14,7 +14,7 @@ namespace Ixlelin.Framework.UI
 	public class Window
 	{
 		private const string Script = "<script>function Post(a,s,o){var f=document.forms[0];" +
-			"if(a=='DEFAULT')f.querySelectorAll('.xf').forEach(function(e){e.value='';});" +
+			"if(a=='DEFAULT')f.querySelectorAll('.xf').forEach(function(e){if(e.type=='checkbox')e.checked=false;else e.value='';});" +
 			"f.ZZEventArgs.value=a;f.ZZEventStatus.value=s;f.ZZEventOpts.value=o||'';f.submit();}" +
 			"function RefreshData(c,x,t){Post(c+':'+x,document.forms[0].ZZVIEW_STATUS_CODE.value);}" +
 			"function Page(p){document.forms[0].Wxf_PAGE.value=p;Post('','VIEW');}</script>" +

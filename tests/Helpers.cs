@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Web;
 using Dot.StreamObject;
 using Ixlelin.UserPanel;
@@ -51,6 +53,27 @@ namespace Tests
 			HttpContext.Current = oContext;
 			new UID02121AHandler().ProcessRequest(oContext);
 			return oWriter.ToString();
+		}
+
+		protected static string Post(params string[] Form)
+		{
+			return Page("", new[] { "ZZLiveBlock", "DEMO", "IsPostBack", "1" }.Concat(Form).ToArray());
+		}
+
+		/// <summary>The input of that name, as written.</summary>
+		protected static string Input(string cPage, string cName)
+		{
+			return Regex.Match(cPage, "<input[^>]* name=\"" + cName + "\"[^>]*>").Value;
+		}
+
+		protected static string Field(string cPage, string cName)
+		{
+			return Regex.Match(Input(cPage, cName), "value=\"([^\"]*)\"").Groups[1].Value;
+		}
+
+		protected static string[] ListRows(string cPage)
+		{
+			return Regex.Matches(cPage, "<tr[^>]*PICKUP[^>]*><td>([^<]*)").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -7,27 +5,6 @@ namespace Tests
 	/// <summary>The screen's jobs through the handler, as a browser posts them.</summary>
 	public class ScreenTests : DbTest
 	{
-		protected static string Post(params string[] Form)
-		{
-			return Page("", new[] { "ZZLiveBlock", "DEMO", "IsPostBack", "1" }.Concat(Form).ToArray());
-		}
-
-		/// <summary>The input of that name, as written.</summary>
-		protected static string Input(string cPage, string cName)
-		{
-			return Regex.Match(cPage, "<input[^>]* name=\"" + cName + "\"[^>]*>").Value;
-		}
-
-		protected static string Field(string cPage, string cName)
-		{
-			return Regex.Match(Input(cPage, cName), "value=\"([^\"]*)\"").Groups[1].Value;
-		}
-
-		protected static string[] ListRows(string cPage)
-		{
-			return Regex.Matches(cPage, "<tr[^>]*PICKUP[^>]*><td>([^<]*)").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-		}
-
 		[Fact]
 		public void OpenShowsTheWholeWindowOnTheFirstBuyer()
 		{
