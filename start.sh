@@ -24,6 +24,9 @@ http {
     listen 127.0.0.1:$PORT;
     root $WEB;
     location / {
+      return 404;
+    }
+    location ~ \.ashx$ {
       fastcgi_pass 127.0.0.1:$FCGI_PORT;
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";

@@ -118,13 +118,14 @@ namespace Ixlelin.Framework.UI
 		/// <summary>An input, editable when STATUS_CODE holds the view status; read-only inputs still post.</summary>
 		public virtual void Render(HtmlTextWriter objTextWriter, Window oWindow)
 		{
-			bool bEdit = STATUS_CODE.Split(',').Contains(oWindow.VIEW_STATUS_CODE);
+			bool bEdit = Editable(oWindow);
 			objTextWriter.Write("<input class=\"xf\" type=\"" + InputType + "\" name=\"" + A(Name) + "\" id=\"" + A(Name) +
 				"\" value=\"" + A(Text) + "\"" + (Length > 0 ? " size=\"" + Length + "\" maxlength=\"" + Length + "\"" : "") +
 				(bEdit ? "" : " readonly") + (OnBlurEvents != "" ? " onblur=\"" + A(OnBlurEvents) + "\"" : "") + Extra(bEdit) + ">");
 		}
 
 		protected virtual string Extra(bool bEdit) { return ""; }
+		protected virtual bool Editable(Window oWindow) { return STATUS_CODE.Split(',').Contains(oWindow.VIEW_STATUS_CODE); }
 	}
 
 	public class WebTextBox : AComponent
@@ -184,13 +185,14 @@ namespace Ixlelin.Framework.UI
 		}
 	}
 
-	/// <summary>The quick search text box.</summary>
+	/// <summary>The quick search text box, editable in every status.</summary>
 	public class WebLookup : AComponent
 	{
 		public StreamContext Trans;
 		public string DbName = "";
 		public WebOption XWebOption;
 		public WebLookup() { Name = "Txt_Quick_Lookup"; }
+		protected override bool Editable(Window oWindow) { return true; }
 	}
 
 	/// <summary>A list of options (key, caption); Text is the chosen key.</summary>
