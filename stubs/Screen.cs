@@ -152,9 +152,11 @@ namespace Ixlelin.Framework.UI
 	/// <summary>Checked posts "Y"; read-only when the view status is not in STATUS_CODE.</summary>
 	public class WebCheckBox : AComponent
 	{
-		protected override string InputType { get { return "checkbox"; } }
-		public override void Render(HtmlTextWriter objTextWriter, Window oWindow) { string cText = Text; Text = "Y"; base.Render(objTextWriter, oWindow); Text = cText; }
-		protected override string Extra(bool bEdit) { return (Text == "Y" ? " checked" : "") + (bEdit ? "" : " onclick=\"return false\""); }
+		public override void Render(HtmlTextWriter objTextWriter, Window oWindow)
+		{
+			objTextWriter.Write("<input class=\"xf\" type=\"checkbox\" name=\"" + A(Name) + "\" id=\"" + A(Name) + "\" value=\"Y\"" +
+				(Text == "Y" ? " checked" : "") + (Editable(oWindow) ? "" : " onclick=\"return false\"") + ">");
+		}
 	}
 
 	public class WebHideBox : AComponent { protected override string InputType { get { return "hidden"; } } }

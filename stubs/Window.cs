@@ -14,10 +14,9 @@ namespace Ixlelin.Framework.UI
 	public class Window
 	{
 		private const string Script = "<script>function Post(a,s,o){var f=document.forms[0];" +
-			"if(a=='DEFAULT')f.querySelectorAll('.xf').forEach(function(e){if(e.type=='checkbox')e.checked=false;else e.value='';});" +
+			"if(a=='DEFAULT')f.querySelectorAll('td .xf').forEach(function(e){if(e.type=='checkbox')e.checked=false;else e.value='';});" +
 			"f.ZZEventArgs.value=a;f.ZZEventStatus.value=s;f.ZZEventOpts.value=o||'';f.submit();}" +
-			"function RefreshData(c,x,t){Post(c+':'+x,document.forms[0].ZZVIEW_STATUS_CODE.value);}" +
-			"function Page(p){document.forms[0].Wxf_PAGE.value=p;Post('','VIEW');}</script>" +
+			"function RefreshData(c,x,t){Post(c+':'+x,document.forms[0].ZZVIEW_STATUS_CODE.value);}</script>" +
 			"<style>.cur{background:#ffd}.msg{color:#b00}.cmp{color:#b00}tr[onclick]{cursor:pointer}</style>";
 		private static readonly string[] EventKeys = { "ZZEventArgs", "ZZEventStatus", "ZZEventStage", "ZZEventOpts" };
 		public StreamContext Trans;
@@ -205,7 +204,7 @@ namespace Ixlelin.Framework.UI
 			}
 			w.Write("</table><p>");
 			for (int p = 1; p <= Pages; p++)
-				w.Write(p == Page ? "<b>" + p + "</b> " : "<a href=\"#\" onclick=\"Page(" + p + ")\">" + p + "</a> ");
+				w.Write(p == Page ? "<b>" + p + "</b> " : "<a href=\"#\" onclick=\"document.forms[0]." + Name + "_PAGE.value=" + p + ";Post('','VIEW')\">" + p + "</a> ");
 			w.Write("</p>");
 		}
 	}

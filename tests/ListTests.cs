@@ -42,7 +42,7 @@ namespace Tests
 				Db.Execute("INSERT INTO BUYERTM (BUYER_CODE, BUYER_NAME01) VALUES (@p0, 'More')", "B" + i);
 			string cPage = Page("ZZLiveBlock=DEMO");
 			Assert.Equal(15, ListRows(cPage).Length);
-			Assert.Contains("<b>1</b> <a href=\"#\" onclick=\"Page(2)\">2</a>", cPage);
+			Assert.Contains("<b>1</b> <a href=\"#\" onclick=\"document.forms[0].Wxf_PAGE.value=2;Post('','VIEW')\">2</a>", cPage);
 			cPage = Post("ZZEventArgs", "", "ZZEventStatus", "VIEW", "Txt_BUYERTM_BUYER_CODE", "B01", "Wxf_PAGE", "2");
 			Assert.Equal(new[] { "B22", "B23", "B24", "B25", "B26" }, ListRows(cPage));
 			Assert.Equal("2", Field(cPage, "Wxf_PAGE"));
