@@ -256,15 +256,21 @@ namespace Dot.StreamObject
 			return oGroup;
 		}
 
+		/// <summary>The mapping named COLUMN or TABLE.COLUMN, or null.</summary>
+		private AttributeMapping Find(string cColumn)
+		{
+			return Columns.FirstOrDefault(m => m.ColumnName == cColumn || m.TableName + "." + m.ColumnName == cColumn);
+		}
+
 		public bool HasColumn(string cColumn)
 		{
-			return Columns.Any(m => m.ColumnName == cColumn || m.TableName + "." + m.ColumnName == cColumn);
+			return Find(cColumn) != null;
 		}
 
 		/// <summary>A column's qualified name; a column that is not there is refused.</summary>
 		public string Column(string cColumn)
 		{
-			AttributeMapping oMapping = Columns.FirstOrDefault(m => m.ColumnName == cColumn || m.TableName + "." + m.ColumnName == cColumn);
+			AttributeMapping oMapping = Find(cColumn);
 			if (oMapping == null) throw new ArgumentException("Unknown column: " + cColumn);
 			return oMapping.TableName + "." + oMapping.ColumnName;
 		}
