@@ -102,6 +102,7 @@ namespace Ixlelin.UserPanel
 
                 _DataPermission.TABLE_NAME = "ZNUSERTM";
                 _DataPermission.AccessCondition(objCondition);
+                _DataPermission.TABLE_NAME = "BUYERTM";
 
                 objEntityContainer = 
                      Trans.RetrieveEntitys(objRetrieveEntity);
@@ -205,7 +206,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows objRetrieveEntitys = new QueryRows(Trans);
             objRetrieveEntitys.CommandText = objZZQLite.SQLStatement;
-            objRetrieveEntitys.Top = 10;
+            objRetrieveEntitys.Top = objEventArgs.Top + 1;
             objRetrieveEntitys.Open();
 
             Wxf Wxf = new Wxf();

@@ -66,7 +66,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_DATA"] = _UID02121AV.ZZLookup;
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "BUYER_CODE";
 					_UID02121AV.ZZPanels["UID02121A", "lookup"] = _UID02121AV.ZZLookup;
-					_UID02121AV.ZZPanels["UID02121A", "column"] = _UID02121AV.ZZLookup;
+					_UID02121AV.ZZPanels["UID02121A", "column"] = "BUYER_CODE";
 				}
 			} else if(cDefined_Code == "PICKUP") {
 				// ZZEventOpts holds '|'-separated name=value pairs in Base64. This matches
@@ -211,6 +211,7 @@ namespace Ixlelin.UserPanel
 				ZZTrace.Error(ZFILE_NAME, oe1);
 				try{Trans.RollBack();}catch(Exception oe11) {ZZTrace.Error(ZFILE_NAME, oe11);}
 			}catch (Exception e1){
+				_UID02121AV.Exceptions.Add(new LogisticException("UID02121A", e1.Message, ""));
 				ZZTrace.Error(ZFILE_NAME, e1);
 				try{Trans.RollBack();}catch(Exception){}
 			}finally{

@@ -223,8 +223,8 @@ namespace Ixlelin.Framework.Business
 		}
 	}
 
-	/// <summary>Data rights: the user's security codes and right from ZNUSERTM. Rows whose
-	/// ZSECURITY_RIGHT is above the user's are kept out, on a table that has that column.</summary>
+	/// <summary>Data rights: the user's security codes and right from ZNUSERTM. Rows of TABLE_NAME whose
+	/// ZSECURITY_RIGHT is above the user's are kept out, when the condition is on that table and it has that column.</summary>
 	public class ZZDataPermission : BLogic
 	{
 		public string TABLE_NAME = "";
@@ -239,8 +239,8 @@ namespace Ixlelin.Framework.Business
 
 		public void AccessCondition(Condition oCondition)
 		{
-			if (oCondition.HasColumn("ZSECURITY_RIGHT"))
-				oCondition.Add("ZSECURITY_RIGHT", "<=", ACCESS_AUTH.getInteger("SECURITY_RIGHT"));
+			if (oCondition.HasColumn(TABLE_NAME + ".ZSECURITY_RIGHT"))
+				oCondition.Add(TABLE_NAME + ".ZSECURITY_RIGHT", "<=", ACCESS_AUTH.getInteger("SECURITY_RIGHT"));
 		}
 
 		public void UpdateCondition(Condition oCondition) { AccessCondition(oCondition); }

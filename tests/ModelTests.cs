@@ -146,6 +146,8 @@ namespace Tests
 		[Fact]
 		public void SearchGivesTheMatchingRowsWithTheirKeys()
 		{
+			for (int i = 10; i < 22; i++)
+				Db.Execute("INSERT INTO BUYERTM (BUYER_CODE, BUYER_NAME01) VALUES (@p0, 'Buyer')", "B" + i);
 			XEventArgs oArgs = new XEventArgs();
 			oArgs.Top = 5;
 			oArgs.Data["T1"] = "BUYER_NAME01";
@@ -158,6 +160,8 @@ namespace Tests
 			oArgs.Data["T2"] = "";
 			oArgs.Top = 1;
 			Assert.Equal(new[] { "B01", "B02" }, Model().Search(oArgs, new UID02121AE()).Wxf.Rows.Select(r => r["BUYER_CODE"]));
+			oArgs.Top = 12;
+			Assert.Equal(13, Model().Search(oArgs, new UID02121AE()).Wxf.Rows.Count);
 		}
 
 		[Fact]
@@ -178,6 +182,7 @@ namespace Tests
 			Assert.Equal("B01", Result(Retrieve("FIRST")));
 			Assert.Equal("B02", Result(Retrieve("FIRST", "", "CLERK")));
 			Assert.Equal("BUYER_CODE:DataNotFd", Result(Model("CLERK").Update(Buyer("B01", "X"))));
+			Assert.Equal("BUYER_CODE:DataNotFd", Result(Model("CLERK").Update(Buyer("B01", "X", "CLERK"))));
 			Assert.Equal("BUYER_CODE:DataNotFd", Result(Model("CLERK").Delete(Buyer("B01", ""))));
 			Assert.Equal("B02", Result(Model("CLERK").Update(Buyer("B02", "X"))));
 		}

@@ -99,6 +99,11 @@ namespace Tests
 			Assert.Equal("VIEW", Field(cPage, "ZZVIEW_STATUS_CODE"));
 			Assert.Equal("Renamed", Field(cPage, "Txt_BUYERTM_BUYER_NAME01"));
 			Assert.Equal("Renamed|ADMIN", Value("SELECT BUYER_NAME01 || '|' || ZCHG_USER FROM BUYERTM WHERE BUYER_CODE = 'B02'"));
+			Db.Execute("CREATE TRIGGER Fail BEFORE UPDATE ON BUYERTM BEGIN SELECT RAISE(ABORT, 'disk is full'); END");
+			cPage = Post("ZZEventArgs", "SAVE", "ZZEventStatus", "VIEW", "ZZVIEW_STATUS_CODE", "UPDATE",
+				"Txt_BUYERTM_BUYER_CODE", "B02", "Txt_BUYERTM_BUYER_NAME01", "Again");
+			Assert.Matches("<li>Buyer Details: [^<]*disk is full</li>", cPage);
+			Assert.Equal("UPDATE", Field(cPage, "ZZVIEW_STATUS_CODE"));
 		}
 
 		[Fact]
