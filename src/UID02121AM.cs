@@ -206,7 +206,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows objRetrieveEntitys = new QueryRows(Trans);
             objRetrieveEntitys.CommandText = objZZQLite.SQLStatement;
-            objRetrieveEntitys.Top = objEventArgs.Top + 1;
+            objRetrieveEntitys.Top = objZZSQLStatement.Restrict;
             objRetrieveEntitys.Open();
 
             Wxf Wxf = new Wxf();
