@@ -114,10 +114,10 @@ namespace Ixlelin.UserPanel
                 }
                 else
                 {
-                    ZNUSERTMEntity MuObj = (ZNUSERTMEntity)objEntityContainer[0];
-                    if (MuObj.Verified == true)
+                    ZNUSERTMEntity UserEntity = (ZNUSERTMEntity)objEntityContainer[0];
+                    if (UserEntity.Verified == true)
                     {
-                        _Entity.LOGON_ID = MuObj.LOGON_ID;
+                        _Entity.LOGON_ID = UserEntity.LOGON_ID;
                     }
                     else
                     {
@@ -137,9 +137,9 @@ namespace Ixlelin.UserPanel
         {
             List<UID02121AE> DataEntitys = 
                  new List<UID02121AE>();
-            foreach (UID02121AE MuObj in _Entitys)
+            foreach (UID02121AE Entity in _Entitys)
             {
-                DataEntitys.Add(Verify(MuObj));
+                DataEntitys.Add(Verify(Entity));
             }
             return DataEntitys;
         }
@@ -171,9 +171,9 @@ namespace Ixlelin.UserPanel
         {
             List<UID02121AE> DataEntitys = 
                  new List<UID02121AE>();
-            foreach (UID02121AE MuObj in _Entitys)
+            foreach (UID02121AE Entity in _Entitys)
             {
-                DataEntitys.Add(Default(MuObj));
+                DataEntitys.Add(Default(Entity));
             }
             return DataEntitys;
         }
@@ -204,10 +204,10 @@ namespace Ixlelin.UserPanel
             objZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
             objZZQLite.Make();
 
-            QueryRows objRetrieveEntitys = new QueryRows(Trans);
-            objRetrieveEntitys.CommandText = objZZQLite.SQLStatement;
-            objRetrieveEntitys.Top = objZZSQLStatement.Restrict;
-            objRetrieveEntitys.Open();
+            QueryRows objQueryRows = new QueryRows(Trans);
+            objQueryRows.CommandText = objZZQLite.SQLStatement;
+            objQueryRows.Top = objZZSQLStatement.Restrict;
+            objQueryRows.Open();
 
             Wxf Wxf = new Wxf();
             Wxf.XDeclareStart();
@@ -222,15 +222,15 @@ namespace Ixlelin.UserPanel
 
             string WxfDataPK = "";
 
-            while(objRetrieveEntitys.EOF == false)
+            while(objQueryRows.EOF == false)
             {
                 WxfDataPK = "";
 
                 Wxf.AddNew();
-                int ColName = 0;
+                int ColIndex = 0;
                 foreach (AttributeMapping AtrMap in objZZQLite.AttributeMappings)
                 {
-                    object value = objRetrieveEntitys[ColName];
+                    object value = objQueryRows[ColIndex];
                     Wxf[AtrMap.Name] = value;
                     
                     objZZCOLUMN.getDefault(AtrMap.TableName, AtrMap.ColumnName);
@@ -240,14 +240,14 @@ namespace Ixlelin.UserPanel
                             WxfDataPK += "|";
                         WxfDataPK += ZZGeneral.Base64Encoder(AtrMap.ColumnName + "=" + value);
                     }
-                    ColName++;                    
+                    ColIndex++;                    
                 }
                 Wxf.PK_DATA = WxfDataPK;
                 Wxf.Update();
-                objRetrieveEntitys.MoveNext();
+                objQueryRows.MoveNext();
             }
 
-            objRetrieveEntitys.Close();
+            objQueryRows.Close();
 
             _Entity.Wxf = Wxf;
             return _Entity;
@@ -362,38 +362,38 @@ namespace Ixlelin.UserPanel
 
             _DataPermission.AccessCondition(objCondition);
 
-            List<BUYERTMEntity> MuObjs = 
+            List<BUYERTMEntity> FindEntitys = 
                 Trans.RetrieveEntitys<BUYERTMEntity>(objRetrieveEntity);
-            ZZTrace.Debug(ZFILE_NAME,"...123456...[" + MuObjs.Count);
-            if (MuObjs.Count == 0 && 
+            ZZTrace.Debug(ZFILE_NAME,"...123456...[" + FindEntitys.Count);
+            if (FindEntitys.Count == 0 && 
                 objEventArgs.UDEF_CODE == "NEXT")
             {
                 _Entity.Exceptions.Add(new LogisticException("BUYER_CODE", "DataEOF", "DataEOF"));
                 return _Entity;
             }
-            else if (MuObjs.Count == 0 && 
+            else if (FindEntitys.Count == 0 && 
                 objEventArgs.UDEF_CODE == "PREV")
             {
                 _Entity.Exceptions.Add(new LogisticException("BUYER_CODE", "DataBOF", "DataBOF"));
                 return _Entity;
             }
-            else if (MuObjs.Count == 0 && 
+            else if (FindEntitys.Count == 0 && 
                 ((objEventArgs.UDEF_CODE == "FIRST") || 
                  (objEventArgs.UDEF_CODE == "LAST")))
             {
                 _Entity.Exceptions.Add(new LogisticException("BUYER_CODE", "DataBlank", "DataBlank"));
                 return _Entity;
             }
-            else if (MuObjs.Count == 0 && 
+            else if (FindEntitys.Count == 0 && 
                 objEventArgs.UDEF_CODE == "LOOKUP")
             {
                 // No message(Lookup Data Null Data Return)
             }
-            else if (MuObjs.Count == 0 && 
+            else if (FindEntitys.Count == 0 && 
                 objEventArgs.UDEF_CODE == "ACTIVETAB")
             {
             }
-            else if (MuObjs.Count == 0)
+            else if (FindEntitys.Count == 0)
             {
                 // current data initialization
                 if (objEventArgs.UDEF_CODE == "CANCEL")
@@ -403,7 +403,7 @@ namespace Ixlelin.UserPanel
             }
             else
             {
-                BUYERTMEntity Entity = MuObjs[0];
+                BUYERTMEntity Entity = FindEntitys[0];
 
                 ZZTrace.IXLELIN_DEBUG_LOG = true;
 
@@ -624,11 +624,11 @@ namespace Ixlelin.UserPanel
                  return _Entity;
         }
         #endregion
-        #region UserDefine(XEventArgs cMethod, UID02121AE _Entity)
+        #region UserDefine(XEventArgs objEventArgs, UID02121AE _Entity)
         /// <summary>
         /// User Defined Event Handler
         /// </summary>
-        public UID02121AE UserDefine(XEventArgs cMethod, UID02121AE _Entity)
+        public UID02121AE UserDefine(XEventArgs objEventArgs, UID02121AE _Entity)
         {
             return _Entity;
         }
