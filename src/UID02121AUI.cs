@@ -71,12 +71,12 @@ namespace Ixlelin.UserPanel
 			} else if(cDefined_Code == "PICKUP") {
 				// ZZEventOpts holds '|'-separated name=value pairs in Base64. This matches
 				// UID02121AE.PK_DATA, so a picked row yields its BUYER_CODE.
-				Spliter oNameValues1 = new Spliter(_UID02121AV.ZZEventOpts);
-				oNameValues1.Separator = '|';
-				oNameValues1.Separatorb = '=';
-				oNameValues1.DecodeBase64 = true;
-				oNameValues1.Split();
-				inEntity.BUYER_CODE = oNameValues1["BUYER_CODE"];
+				Spliter oNameValues = new Spliter(_UID02121AV.ZZEventOpts);
+				oNameValues.Separator = '|';
+				oNameValues.Separatorb = '=';
+				oNameValues.DecodeBase64 = true;
+				oNameValues.Split();
+				inEntity.BUYER_CODE = oNameValues["BUYER_CODE"];
 			} else if(cDefined_Code == "ACTIVETAB") {
 				// Restores the lookup, column, stage, view status and key saved in panel state, so
 				// the same record is retrieved again.
@@ -224,7 +224,6 @@ namespace Ixlelin.UserPanel
 		public override void OnInit(HttpContext objHttpContext)
 		{
 			_UID02121AV.OnInit(objHttpContext);
-			DbName = _UID02121AV.DbName;
 			DbName = _UID02121AV.DbName;
 			ZZEventArgs = _UID02121AV.ZZEventArgs;
 			ZZVIEW_STATUS_CODE = _UID02121AV.ZZVIEW_STATUS_CODE;

@@ -239,7 +239,7 @@ namespace Ixlelin.UserPanel
             zCDF.UID_CODE = this.UID_CODE;
             zCDF.Trans = this.Trans;
 
-            this.oXForm = new Ixlelin.Framework.UI.XForm();
+            this.oXForm = new XForm();
             this.oXForm.UID_CODE = this.UID_CODE;
             this.oXForm.DbName = DbName;
             this.objBUYERTM_BUYER_CODE.Name = "Txt_BUYERTM_BUYER_CODE";
